@@ -4,10 +4,9 @@ using UnityEngine.SceneManagement;
 public class goToCredits : MonoBehaviour
 {
   /// <summary>
-  /// This handler uses the 3D trigger callback, so it fires only for 3D colliders, not Rigidbody2D
-  /// ones.
+  /// This handler uses the 2D trigger callback, so it fires for the 2D player.
   /// </summary>
-  void OnTriggerEnter(Collider other)
+  void OnTriggerEnter2D(Collider2D other)
   {
     Debug.Log("Something entered!");
 

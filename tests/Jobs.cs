@@ -194,6 +194,18 @@ public class Jobs
         Assert.True(Shows("Portrait"));
     }
 
+    [Fact]
+    public void PlayerWalkingIntoTheCreditsGoesHome()
+    {
+        Host.Start();
+        Load("Credits");
+        Host.Find("Credits").SendMessage("OnTriggerEnter2D", new GameObject("Visitor").AddComponent<Collider2D>());
+        Engine.Frame();
+        Assert.Equal("Credits", Engine.scene);
+        Host.Do("enter Credits");
+        Assert.Equal("Home", Engine.scene);
+    }
+
     // The rules the jobs rest on.
 
     [Fact]
