@@ -75,7 +75,7 @@ public class NextSpawner : MonoBehaviour
       Debug.Log("Spawned: " + childObjects[currentIndex].name);
       currentIndex++;
     }
-    else if (currentIndex >= childObjects.Length)
+    else if (childObjects != null && currentIndex >= childObjects.Length)
     {
       Debug.Log("All objects have been spawned!");
     }
