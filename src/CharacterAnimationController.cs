@@ -14,7 +14,6 @@ public class CharacterAnimationController : MonoBehaviour
     void Update()
     {
         // Only horizontal speed drives the animation, so vertical motion keeps the idle state.
-        float runPower = Mathf.Abs(rb.linearVelocity.x);
-        animator.SetFloat("speed", runPower); // speed > 0.01 → Run , Else To Idle
+        animator.SetFloat("speed", Mathf.Abs(rb.linearVelocity.x)); // speed > 0.01 → Run , Else To Idle
     }
 }
